@@ -27,12 +27,12 @@ public class JobTests
     {
         Scene scene = Started();
         scene.Send("Update");
-        string[] rows = scene.Map().Split('\n');
+        string[] rowsFromBottom = scene.Map().Split('\n').Reverse().Skip(1).ToArray();
 
         Assert.False(scene.loadingScreen.activeSelf);
         for (int x = 0; x < scene.width; x++)
         {
-            Assert.Matches("^BS*D*G {0,10}$", string.Concat(rows.Reverse().Skip(1).Select(row => row[x])));
+            Assert.Matches($"^BS*D*G {{0,{scene.height - scene.height / 2}}}$", string.Concat(rowsFromBottom.Select(row => row[x])));
         }
         Assert.Contains("Generating map...\nMap generated!\nMap rendered!", scene.consoleText.text);
         Assert.Equal(Surfaces(scene), Surfaces(Started()));
