@@ -77,7 +77,7 @@ namespace Dorravo.Terrain
             print("Map generated!");
             return map;
         }
-        public void RenderMap(int[,] map, Tilemap groundTilemap, Tile[] tile)
+        public void RenderMap(int[,] map, Tilemap groundTilemap, Tile[] tiles)
         {
             for (int x = 0; x < width; x++)
             {
@@ -85,19 +85,19 @@ namespace Dorravo.Terrain
                 {
                     if (map[x, y] == -1)
                     {
-                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tile[3]);
+                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tiles[3]);
                     }
                     else if (map[x, y] == 1)
                     {
-                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tile[1]);
+                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tiles[1]);
                     }
                     else if (map[x, y] == 2)
                     {
-                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tile[0]);
+                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tiles[0]);
                     }
                     else if (map[x, y] == 3)
                     {
-                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tile[2]);
+                        groundTilemap.SetTile(new Vector3Int(x, y, 0), tiles[2]);
                     }
                 }
             }
